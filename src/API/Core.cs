@@ -96,12 +96,13 @@ namespace EvreBex.API
         /// </summary>
         public static void Terminate()
         {
-            // Does nothing in the editor. A non-zero native result throws, and the initialized
-            // flag is never reset here.
+            // Does nothing in the editor. A non-zero native result throws; a successful deinit
+            // leaves the SDK uninitialized.
             if (Application.isEditor) return;
             var result = Forwarding.Core.Deinit();
             if (result != 0)
                 throw new System.Exception("[Core::deinit] failed with " + result);
+            initialized = false;
         }
 
         /// <summary>

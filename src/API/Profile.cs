@@ -5,6 +5,8 @@ using EvreBex.Tools;
 using UnityEngine;
 using AOT;
 
+using Convert = EvreBex.Tools.Convert;
+
 
 namespace EvreBex.API
 {

@@ -232,7 +232,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                Profile.nativeProfileOpenMoreGamesURL();
+                EvreBex.Extern.Profile.nativeProfileOpenMoreGamesURL();
             }
         }
 
