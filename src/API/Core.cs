@@ -336,7 +336,7 @@ namespace EvreBex.API
                 // Callbacks
                 SocialNetwork.ProfileRegisterNetworkLoginCallBack(new SocialNetwork.NetworkResultCallback(SocialNetwork.SocialNetworkLoginCallback));
                 SocialNetwork.ProfileRegisterNetworkLogoutCallBack(new SocialNetwork.NetworkResultCallback(SocialNetwork.SocialNetworkLogoutCallback));
-                SocialNetwork.RegisterShowAchievementsCallBack(new SocialNetwork.ShowAchievementsCallBack(SocialNetwork.internalShowAchievementsCallBack));
+                SocialNetwork.RegisterShowAchievementsCallback(new SocialNetwork.ShowAchievementsCallBack(SocialNetwork.internalShowAchievementsCallBack));
 
                 Profile.SetInternalLoadCB();
                 Profile.SetInternalSaveCB();

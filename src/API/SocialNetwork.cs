@@ -382,9 +382,8 @@ namespace EvreBex.API
             else
             {
                 string string_net_number = "SSURL" + (int)ext_net;
-                // With "" as the default, res is not null for a missing key, so the else branch is
-                // never taken from a missing key.
-                var res = Properties.Get(string_net_number, "");
+                // With null as the default, a missing key opens nothing.
+                var res = Properties.Get(string_net_number, null);
 
                 if (res != null)
                 {
