@@ -1,0 +1,196 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using EvreBex.API;
+using UnityEngine;
+using Xunit;
+
+using GUI = EvreBex.API.GUI;
+
+namespace EvreBex.Tests
+{
+    public class DeviceTests : Host
+    {
+        [Fact]
+        public void LocalizationsAreListedAndSwitched()
+        {
+            Init("en;ru;de");
+            Assert.Equal(new[] { "en", "ru", "de" }, Localization.GetShortNames());
+            Assert.Equal(new[] { "English", "Русский", "Deutsch" }, Localization.GetActiveLocalizationFullName());
+
+            Localization.Activate(1);
+            Assert.Equal("ru", Localization.GetActiveLocalizationShort());
+            Localization.Activate("de");
+            Assert.Equal(2, Localization.GetActiveLocalizationIndex());
+            Assert.Equal(2, Localization.ActivateNext());
+            Assert.Equal(1, Localization.ActivatePrev());
+            Localization.Activate(3);
+            Localization.Activate("fr");
+            Assert.Equal(1, Localization.GetActiveLocalizationIndex());
+            Core.Terminate();
+
+            Core.DisableNative(true);
+            Assert.Null(Localization.GetShortNames());
+            Assert.Null(Localization.GetActiveLocalizationShort());
+            Assert.Equal(0, Localization.ActivateNext());
+        }
+
+        [Fact]
+        public void StringsAreMultilangWithSeveralLocales()
+        {
+            Init("en;ru");
+            Assert.True(Strings.StringsIsMultilang());
+            Core.Terminate();
+            Init("en");
+            Assert.False(Strings.StringsIsMultilang());
+        }
+
+        [Fact]
+        public void ManifestMetadataIsReadOnAndroidOnly()
+        {
+            Init();
+            Assert.Equal("googleplay", ManifestMetadata.GetManifestMetadata("store"));
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            Assert.Equal("", ManifestMetadata.GetManifestMetadata("store"));
+        }
+
+        [Fact]
+        public void LoadTextureDecodesAPng()
+        {
+            Init();
+            byte[] png = Png(2, 1, new byte[] { 255, 0, 0, 255, 0, 255, 0, 128 });
+            Graphics.Image32 image = Graphics.LoadTexture(png);
+
+            Assert.Equal(2, image.width);
+            Assert.Equal(1, image.height);
+            Assert.Equal(new[] { new Color32(255, 0, 0, 255), new Color32(0, 255, 0, 128) }, image.pixels);
+            Assert.NotNull(Graphics.LoadTexture(png, false, false));
+        }
+
+        [Fact]
+        public void LoadTextureOfNoImageGivesTheDefault()
+        {
+            Init();
+            Assert.Null(Graphics.LoadTexture(Encoding.ASCII.GetBytes("not an image")).pixels);
+            Assert.Null(Graphics.LoadTexture(null).pixels);
+            Assert.Equal(0, Graphics.LoadTexture(new byte[] { 0x89 }).width);
+            Assert.Null(Graphics.LoadTexture(new byte[] { 1, 2, 3 }, true, true));
+        }
+
+        [Fact]
+        public void FlipPixelsMirrorsEachAxis()
+        {
+            Color32[] pixels = new Color32[6];
+            for (byte i = 0; i < 6; i++)
+                pixels[i] = new Color32(i, 0, 0, 0);
+
+            Assert.Equal(new byte[] { 2, 1, 0, 5, 4, 3 }, Array.ConvertAll(Graphics.FlipPixels(pixels, 3, 2, true, false), p => p.r));
+            Assert.Equal(new byte[] { 3, 4, 5, 0, 1, 2 }, Array.ConvertAll(Graphics.FlipPixels(pixels, 3, 2, false, true), p => p.r));
+        }
+
+        [Fact]
+        public void AnalyticsEventsAreSentInOrderOnce()
+        {
+            Init();
+            Analytics.Track("start");
+            Analytics.Track("level", "number=2");
+
+            Assert.Equal("[hcsdkunity] analytics sent: start\n[hcsdkunity] analytics sent: level number=2\n",
+                Capture(Analytics.DispatchEvents));
+            Assert.Equal("", Capture(Analytics.DispatchEvents));
+        }
+
+        [Fact]
+        public void DeviceIdAndConnectionComeFromTheDevice()
+        {
+            Init();
+            Assert.Equal("test-device-42", Device.GetDeviceID());
+            Device.ConnectionDetails connection = Device.ConnectionInfoType();
+            Assert.True(connection.connected);
+            Assert.Equal(1, connection.type);
+            Assert.Equal("WIFI", connection.typeString);
+            Assert.Equal(0, connection.subtype);
+            Assert.Equal("none", connection.subtypeString);
+        }
+
+        [Fact]
+        public void PopUpBlocksInputUntilARelease()
+        {
+            Init();
+            string output = Capture(delegate
+            {
+                GUI.ShowPopUp("Hello");
+                Assert.True(GUI.ShowRateMe());
+                GUI.SetActionParams(true, false);
+            });
+            Assert.Contains("popup shown: Hello", output);
+            Assert.Contains("rate me shown", output);
+            Assert.Contains("action params: error messages on, progress bar off", output);
+
+            SetTouch(0, TouchPhase.Ended, 1, 1);
+            Core.TouchLocked();
+            Assert.True(GUI.IsInputBlocked());
+            Core.TouchLocked();
+            Assert.False(GUI.IsInputBlocked());
+        }
+
+        /// <summary>
+        /// An RGBA PNG of the given pixels, stored without filtering.
+        /// </summary>
+        private static byte[] Png(int width, int height, byte[] rgba)
+        {
+            MemoryStream raw = new MemoryStream();
+            for (int y = 0; y < height; y++)
+            {
+                raw.WriteByte(0);
+                raw.Write(rgba, y * width * 4, width * 4);
+            }
+            MemoryStream zlib = new MemoryStream();
+            zlib.WriteByte(0x78);
+            zlib.WriteByte(0x01);
+            using (DeflateStream deflate = new DeflateStream(zlib, CompressionMode.Compress, true))
+                deflate.Write(raw.ToArray(), 0, (int)raw.Length);
+            uint a = 1, b = 0;
+            foreach (byte x in raw.ToArray())
+            {
+                a = (a + x) % 65521;
+                b = (b + a) % 65521;
+            }
+            WriteBigEndian(zlib, (b << 16) | a);
+
+            MemoryStream png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            MemoryStream header = new MemoryStream();
+            WriteBigEndian(header, (uint)width);
+            WriteBigEndian(header, (uint)height);
+            header.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
+            Chunk(png, "IHDR", header.ToArray());
+            Chunk(png, "IDAT", zlib.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        private static void Chunk(Stream png, string type, byte[] data)
+        {
+            byte[] typed = new byte[4 + data.Length];
+            Encoding.ASCII.GetBytes(type).CopyTo(typed, 0);
+            data.CopyTo(typed, 4);
+            uint crc = 0xFFFFFFFF;
+            foreach (byte x in typed)
+            {
+                crc ^= x;
+                for (int k = 0; k < 8; k++)
+                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+            }
+            WriteBigEndian(png, (uint)data.Length);
+            png.Write(typed, 0, typed.Length);
+            WriteBigEndian(png, ~crc);
+        }
+
+        private static void WriteBigEndian(Stream stream, uint value)
+        {
+            stream.Write(new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value }, 0, 4);
+        }
+    }
+}
