@@ -89,7 +89,7 @@ static void say(const char *format, ...)
     va_end(args);
 }
 
-static char *dup(const char *s)
+static char *copy_string(const char *s)
 {
     return strdup(s ? s : "");
 }
@@ -295,7 +295,7 @@ void nativeActionParams(int error, int progress_bar)
 
 char *nativeGetDeviceID(void)
 {
-    return dup(prop("device.id"));
+    return copy_string(prop("device.id"));
 }
 
 void *nativeConnectionInfoType(void)
@@ -385,7 +385,7 @@ int nativeStringsGetActiveLocalizationIndex(void)
 
 char *nativeStringsGetActiveLocalizationShort(void)
 {
-    return dup(locale_count ? locales[active_locale] : "");
+    return copy_string(locale_count ? locales[active_locale] : "");
 }
 
 int nativeStringsIsMultilang(void)
@@ -925,7 +925,7 @@ static char **product_fields(int count, const char *name)
 {
     char **list = malloc((count + 1) * sizeof(char *));
     for (int i = 0; i < count; i++)
-        list[i] = dup(prop("product.%d.%s", i, name));
+        list[i] = copy_string(prop("product.%d.%s", i, name));
     return list;
 }
 
