@@ -89,9 +89,14 @@ static void say(const char *format, ...)
     va_end(args);
 }
 
+static const char *or_empty(const char *s)
+{
+    return s ? s : "";
+}
+
 static char *copy_string(const char *s)
 {
-    return strdup(s ? s : "");
+    return strdup(or_empty(s));
 }
 
 static void blob_set(Blob *blob, const void *bytes, int size)
@@ -165,7 +170,7 @@ static void open_window(const char *name, const char *detail)
 {
     if (window_count < MAX_ITEMS)
         windows[window_count++] = name;
-    say("%s shown%s%s", name, detail ? ": " : "", detail ? detail : "");
+    say("%s shown%s%s", name, detail ? ": " : "", or_empty(detail));
 }
 
 static int find_window(const char *name)
@@ -312,7 +317,7 @@ void *nativeConnectionInfoType(void)
 void nativeAnalyticsTrack(const char *name, const char *params)
 {
     char line[1024];
-    snprintf(line, sizeof line, "%s%s%s", name, params ? " " : "", params ? params : "");
+    snprintf(line, sizeof line, "%s%s%s", name, params ? " " : "", or_empty(params));
     if (event_count < MAX_EVENTS)
         events[event_count++] = strdup(line);
 }
@@ -779,12 +784,11 @@ void nativeProfileGetFriendList(int network, int filter, int score_table, int pr
     static const char *fields[4] = {"name", "avatar", "id", "scores"};
     char lists[4][1024] = {"", "", "", ""};
     for (int i = 0; prop("friend.%d.name", i); i++) {
-        int app = prop("friend.%d.app", i) && atoi(prop("friend.%d.app", i));
+        int app = atoi(or_empty(prop("friend.%d.app", i)));
         if ((filter == 1 && !app) || (filter == 2 && app))
             continue;
         for (int f = 0; f < 4; f++) {
-            const char *value = prop("friend.%d.%s", i, fields[f]);
-            strncat(lists[f], value ? value : "", sizeof lists[f] - strlen(lists[f]) - 2);
+            strncat(lists[f], or_empty(prop("friend.%d.%s", i, fields[f])), sizeof lists[f] - strlen(lists[f]) - 2);
             strcat(lists[f], ";");
         }
     }
@@ -794,7 +798,7 @@ void nativeProfileGetFriendList(int network, int filter, int score_table, int pr
 
 void nativeSocialNetworkInvite(int network, const char *user_id, const char *message, int progress_bar, int error_message)
 {
-    say("invite on network %d to user '%s': %s", network, user_id ? user_id : "", message ? message : "");
+    say("invite on network %d to user '%s': %s", network, or_empty(user_id), or_empty(message));
 }
 
 void nativeSocialNetworkPublish(int network, const char *link, const char *name, const char *caption,
@@ -802,7 +806,7 @@ void nativeSocialNetworkPublish(int network, const char *link, const char *name,
 {
     int ok = nativeNetworkSupported(network);
     if (ok)
-        say("published on network %d: %s", network, link ? link : "");
+        say("published on network %d: %s", network, or_empty(link));
     if (publish_cb)
         publish_cb(ok ? HC_RESULT_OK : HC_RESULT_ERROR, network);
 }
@@ -937,8 +941,7 @@ void nativeRequestProductsInfo(void)
     char **full = malloc((count + 1) * sizeof(char *)), text[128];
     for (int i = 0; i < count; i++) {
         ids[i] = i;
-        snprintf(text, sizeof text, "%s %s", prop("product.%d.price", i) ? prop("product.%d.price", i) : "",
-                 prop("product.%d.currency", i) ? prop("product.%d.currency", i) : "");
+        snprintf(text, sizeof text, "%s %s", or_empty(prop("product.%d.price", i)), or_empty(prop("product.%d.currency", i)));
         full[i] = strdup(text);
     }
     if (products_info_cb)
@@ -995,7 +998,7 @@ void nativeGetOffers(void)
     int count = 0;
     for (; count < MAX_ITEMS && prop("offer.%d.id", count); count++)
         for (int f = 0; f < 5; f++)
-            lists[f][count] = prop("offer.%d.%s", count, fields[f]) ? prop("offer.%d.%s", count, fields[f]) : "";
+            lists[f][count] = or_empty(prop("offer.%d.%s", count, fields[f]));
     if (offers_cb)
         offers_cb(count, (char **)lists[0], (char **)lists[1], (char **)lists[2], (char **)lists[3], (char **)lists[4]);
 }
