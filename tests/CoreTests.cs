@@ -31,7 +31,7 @@ namespace EvreBex.Tests
             Core.DisableNative(true);
             Init();
 
-            Assert.DoesNotContain(true, results);
+            Assert.Equal(new List<bool> { false }, results);
             Assert.False(Core.Initialized());
             Assert.Equal("2.5.1", Properties.Get("app.version", null));
             Assert.Null(Properties.Get("no.such.key", null));

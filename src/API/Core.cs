@@ -132,8 +132,6 @@ namespace EvreBex.API
             {
                 Properties.Init(x_key, "kdsch");
                 Debug.LogWarning("HCSDK was not inited, isEditor = " + Application.isEditor + " initialized = " + initialized);
-                if (InitCB != null)
-                    InitCB(false);
             }
             else
             {

@@ -333,7 +333,7 @@ void nativeDispatchEvents(void)
 
 const char *nativeGetManifestMetadata(const char *key)
 {
-    return prop("meta.%s", key);
+    return or_empty(prop("meta.%s", key));
 }
 
 /* ---- strings manager ---- */
@@ -1015,6 +1015,8 @@ void nativeCheckBonuses(int num)
 {
     char pair[128], *keys[MAX_ITEMS], *values[MAX_ITEMS];
     int count = 0;
+    if (!nativeIsBonusesSupported())
+        return;
     for (int i = 0; count < MAX_ITEMS && field(prop("bonuses"), '|', i, pair, sizeof pair); i++) {
         char *sep = strchr(pair, ';');
         if (!sep)
