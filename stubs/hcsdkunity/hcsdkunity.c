@@ -432,10 +432,16 @@ static int find_profile(const char *name)
     return -1;
 }
 
+/* A name that fits and that no other profile has. */
+static int free_name(const char *name)
+{
+    return name && strlen(name) < sizeof profiles[0].name && find_profile(name) < 0;
+}
+
 /* The new profile becomes the active one; its index is returned. */
 int nativeProfileNewProfile(const char *name)
 {
-    if (!name || strlen(name) >= sizeof profiles[0].name || find_profile(name) >= 0 || profile_count == MAX_ITEMS)
+    if (!free_name(name) || profile_count == MAX_ITEMS)
         return HC_RESULT_ERROR;
     memset(&profiles[profile_count], 0, sizeof profiles[0]);
     strcpy(profiles[profile_count].name, name);
@@ -460,7 +466,7 @@ const char *nativeProfileGetNameByIndex(int index)
 
 int nativeProfileRenameActiveProfile(const char *name)
 {
-    if (active_profile < 0 || !name || strlen(name) >= sizeof profiles[0].name || find_profile(name) >= 0)
+    if (active_profile < 0 || !free_name(name))
         return 0;
     strcpy(profiles[active_profile].name, name);
     return 1;
@@ -743,20 +749,20 @@ void nativeProfileNetworkLogin(int network, int progress_bar, int error_message)
         login_cb(ok ? HC_RESULT_OK : HC_RESULT_ERROR, network);
 }
 
+int nativeIsLogined(int network)
+{
+    return nativeNetworkSupported(network) && logged_in[network];
+}
+
 void nativeProfileNetworkLogout(int network, int progress_bar, int error_message)
 {
-    int ok = nativeNetworkSupported(network) && logged_in[network];
+    int ok = nativeIsLogined(network);
     if (ok) {
         logged_in[network] = 0;
         say("signed out of network %d", network);
     }
     if (logout_cb)
         logout_cb(ok ? HC_RESULT_OK : HC_RESULT_ERROR, network);
-}
-
-int nativeIsLogined(int network)
-{
-    return nativeNetworkSupported(network) && logged_in[network];
 }
 
 /* External networks: "SSURL<n>=url". */
