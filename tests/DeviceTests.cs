@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.IO.Compression;
 using System.Text;
 using EvreBex.API;
 using UnityEngine;
@@ -59,7 +57,9 @@ namespace EvreBex.Tests
         public void LoadTextureDecodesAPng()
         {
             Init();
-            byte[] png = Png(2, 1, new byte[] { 255, 0, 0, 255, 0, 255, 0, 128 });
+            // A 2x1 RGBA PNG: opaque red, then green at half alpha.
+            byte[] png = Convert.FromBase64String(
+                "iVBORw0KGgoAAAANSUhEUgAAAAIAAAABCAYAAAD0In+KAAAAD0lEQVR42mP4z8DwHwgbABB5A37EGHKQAAAAAElFTkSuQmCC");
             Graphics.Image32 image = Graphics.LoadTexture(png);
 
             Assert.Equal(2, image.width);
@@ -133,64 +133,6 @@ namespace EvreBex.Tests
             Assert.True(GUI.IsInputBlocked());
             Core.TouchLocked();
             Assert.False(GUI.IsInputBlocked());
-        }
-
-        /// <summary>
-        /// An RGBA PNG of the given pixels, stored without filtering.
-        /// </summary>
-        private static byte[] Png(int width, int height, byte[] rgba)
-        {
-            MemoryStream raw = new MemoryStream();
-            for (int y = 0; y < height; y++)
-            {
-                raw.WriteByte(0);
-                raw.Write(rgba, y * width * 4, width * 4);
-            }
-            MemoryStream zlib = new MemoryStream();
-            zlib.WriteByte(0x78);
-            zlib.WriteByte(0x01);
-            using (DeflateStream deflate = new DeflateStream(zlib, CompressionMode.Compress, true))
-                deflate.Write(raw.ToArray(), 0, (int)raw.Length);
-            uint a = 1, b = 0;
-            foreach (byte x in raw.ToArray())
-            {
-                a = (a + x) % 65521;
-                b = (b + a) % 65521;
-            }
-            WriteBigEndian(zlib, (b << 16) | a);
-
-            MemoryStream png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-            MemoryStream header = new MemoryStream();
-            WriteBigEndian(header, (uint)width);
-            WriteBigEndian(header, (uint)height);
-            header.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
-            Chunk(png, "IHDR", header.ToArray());
-            Chunk(png, "IDAT", zlib.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        private static void Chunk(Stream png, string type, byte[] data)
-        {
-            byte[] typed = new byte[4 + data.Length];
-            Encoding.ASCII.GetBytes(type).CopyTo(typed, 0);
-            data.CopyTo(typed, 4);
-            uint crc = 0xFFFFFFFF;
-            foreach (byte x in typed)
-            {
-                crc ^= x;
-                for (int k = 0; k < 8; k++)
-                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-            }
-            WriteBigEndian(png, (uint)data.Length);
-            png.Write(typed, 0, typed.Length);
-            WriteBigEndian(png, ~crc);
-        }
-
-        private static void WriteBigEndian(Stream stream, uint value)
-        {
-            stream.Write(new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value }, 0, 4);
         }
     }
 }
