@@ -73,6 +73,16 @@ namespace EvreBex.Tests
             Assert.False(Core.TouchLocked());
             SetTouch(0, TouchPhase.Began, 100, 300);
             Assert.False(Core.TouchLocked());
+
+            Core.ShowDemoDialog();
+            Touch held = new Touch();
+            held.phase = TouchPhase.Stationary;
+            Touch released = new Touch();
+            released.fingerId = 1;
+            released.phase = TouchPhase.Ended;
+            Input.touches = new Touch[] { held, released };
+            Assert.True(Core.TouchLocked());
+            Assert.False(GUI.IsInputBlocked());
         }
 
         [Fact]
@@ -88,6 +98,10 @@ namespace EvreBex.Tests
 
             SetTouch(0, TouchPhase.Moved, 20, 20);
             Assert.True(Core.TouchLocked());
+            SetTouch(0, TouchPhase.Ended, 20, 20);
+            Assert.False(Core.TouchLocked());
+            SetTouch(0, TouchPhase.Moved, 20, 20);
+            Assert.False(Core.TouchLocked());
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using EvreBex.API;
 using Xunit;
 
@@ -81,6 +82,9 @@ namespace EvreBex.Tests
         {
             byte[] loaded = null;
             bool exists = false;
+            List<int> results = new List<int>();
+            Profile.SetServerSaveResultCB(delegate (int result) { results.Add(result); });
+            Profile.SetServerLoadResultCB(delegate (int result) { results.Add(result); });
             Profile.SetServerSaveCallback(delegate { return new byte[] { 4, 5 }; });
             Profile.SetServerLoadCallback(delegate (byte[] data) { loaded = data; });
             Profile.SetServerSaveExistCB(delegate (bool flag) { exists = flag; });
@@ -95,6 +99,8 @@ namespace EvreBex.Tests
             Profile.DeleteServerSave();
             Profile.IsServerSaveExists();
             Assert.False(exists);
+            Profile.LoadFromServer();
+            Assert.Equal(new[] { 0, 0, -1 }, results);
         }
 
         [Fact]
@@ -150,6 +156,11 @@ namespace EvreBex.Tests
             long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
             Assert.True(ok);
             Assert.InRange(time, now - 5, now + 5);
+
+            ok = false;
+            Core.DisableNative(true);
+            ServerTime.GetServerTime(SocialNetwork.SocialNetworkProfiler.FAKE);
+            Assert.False(ok);
         }
     }
 }

@@ -50,6 +50,7 @@ namespace EvreBex.Tests
 
             SocialNetwork.GetFriendList(Net.FACEBOOK, SocialNetwork.FriendListFilter.FRIENDLIST_FILTER_ALL, false, false);
             Assert.Equal(new[] { "Ann", "Bob" }, friends.Select(f => f.name));
+            Assert.Equal("", friends[0].avatarUrl);
             Assert.Equal("https://a.example/bob.png", friends[1].avatarUrl);
             Assert.Equal("102", friends[1].id);
             Assert.Equal("300", friends[1].scores);
@@ -75,6 +76,10 @@ namespace EvreBex.Tests
             Assert.Contains("invite on network 0 to user '101': Join me", output);
             Assert.Contains("published on network 4: https://game.example", output);
             Assert.Equal(new[] { 0, 4 }, published);
+            Core.Terminate();
+
+            Core.DisableNative(true);
+            Assert.Equal("", Capture(delegate { SocialNetwork.Invite(Net.FACEBOOK, "Join me", false, false); }));
         }
 
         [Fact]

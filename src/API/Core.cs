@@ -225,6 +225,7 @@ namespace EvreBex.API
             // Unity puts the touch origin at the bottom, and native gets y flipped. With a height
             // of 1920, y 100 is sent as 1820.
             int touchCount = Input.touchCount;
+            bool moved = false;
             for (int i = 0; i < touchCount; ++i)
             {
                 Touch touch = Input.GetTouch(i);
@@ -255,21 +256,21 @@ namespace EvreBex.API
                         {
                             HcResult hcResult = (HcResult)Forwarding.Core.PointerReleased(touch.fingerId,
                                 (int)touch.position.x, (int)(Screen.height - touch.position.y));
+                            // Releasing the finger ends the move lock for it, handled or not.
+                            if (Touches.Contains(touch.fingerId))
+                            {
+                                Touches.Remove(touch.fingerId);
+                            }
                             if (hcResult == HcResult.HC_RESULT_EVENT_HANDLED)
                             {
                                 Debug.Log("TouchPhase.Ended HC_RESULT_EVENT_HANDLED");
                                 locked = true;
-                                // Releasing the finger ends the move lock for it.
-                                if (Touches.Contains(touch.fingerId))
-                                {
-                                    Touches.Remove(touch.fingerId);
-                                }
                                 return true;
                             }
                         }
                         break;
-                    // Moved and Stationary both land here, and this branch always returns. Touches
-                    // after it in this frame are never forwarded.
+                    // Moved and Stationary both land here. Touches after them in this frame are
+                    // still forwarded.
                     default:
                         {
                             HcResult hcResult = (HcResult)Forwarding.Core.PointerMoved(touch.fingerId,
@@ -280,16 +281,17 @@ namespace EvreBex.API
                             {
                                 Debug.Log("TouchPhase.Ended HC_RESULT_EVENT_HANDLED");
                                 locked = true;
-                                return true;
                             }
-                            // Keeps the lock state from the previous call.
-                            return locked;
+                            moved = true;
                         }
+                        break;
                 }
             }
 
-            // Reached only when no touch was handled or there were none, which clears the lock.
-            locked = false;
+            // Reached when no press or release was handled. A frame with moves keeps the lock
+            // state (set above, or from the previous call); any other clears it.
+            if (!moved)
+                locked = false;
             return locked;
         }
 

@@ -115,10 +115,9 @@ namespace EvreBex.API
                     string[] s = p.Split(new char[] { ';' },
                         StringSplitOptions.RemoveEmptyEntries);
 
-                    // Malformed pairs are skipped, but a repeated key makes Add throw and cancels
-                    // the whole delivery.
+                    // Malformed pairs are skipped, and a repeated key keeps its last value.
                     if (s.Length == 2)
-                        o.bonuses.Add(s[0], s[1]);
+                        o.bonuses[s[0]] = s[1];
                 }
 
                 offers[i] = o;

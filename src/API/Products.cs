@@ -123,7 +123,8 @@ namespace EvreBex.API
             var currs = Tools.Convert.PtrToStringArray(currency, count, true);
             Debug.Log("ProductsInfoLoadedFunc convert 6");
 
-            Debug.Log("sizes: " + prodids.Length + ", " + prices.Length + ", " + names.Length + ", " + descrs.Length + ", " + prices_am.Length + ", " + currs.Length);
+            Debug.Log("sizes: " + prodids.Length + ", " + prices.Length + ", " + (names != null ? names.Length : 0) + ", " + (descrs != null ? descrs.Length : 0)
+                + ", " + (prices_am != null ? prices_am.Length : 0) + ", " + (currs != null ? currs.Length : 0));
 
             // Each field is set only when its array reaches index i. Missing entries keep
             // defaults: Id 0 and null strings.

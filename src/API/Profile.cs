@@ -162,7 +162,7 @@ namespace EvreBex.API
 			EvreBex.Extern.Profile.nativeSetLoadFromServerResult(internalLoadFromServerResultCB);
 		}
 		
-		internal delegate void ResultDelegate(int result);
+		public delegate void ResultDelegate(int result);
 		
 		[MonoPInvokeCallback(typeof(EvreBex.API.Profile.ResultDelegate))]
 		internal static void internalSaveToServerResultCB(int result)
@@ -276,6 +276,24 @@ namespace EvreBex.API
 		public static void SetServerSaveExistCB(BoolParamDelegate cb)
 		{
 			serversave_exist = cb;
+		}
+		
+		/// <summary>
+		/// Set external callback for the result of SaveToServer: 0 on success
+		/// </summary>
+		/// <param name="cb"></param>
+		public static void SetServerSaveResultCB(ResultDelegate cb)
+		{
+			serversave_result = cb;
+		}
+		
+		/// <summary>
+		/// Set external callback for the result of LoadFromServer: 0 on success
+		/// </summary>
+		/// <param name="cb"></param>
+		public static void SetServerLoadResultCB(ResultDelegate cb)
+		{
+			serverload_result = cb;
 		}
 		
 		#endregion

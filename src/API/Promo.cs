@@ -73,10 +73,9 @@ namespace EvreBex.API
 			String[] Keys = EvreBex.Tools.Convert.PtrToStringArray(keys, count, true);
 			String[] Values = EvreBex.Tools.Convert.PtrToStringArray(values, count, true);
 
-			// Dictionary.Add throws on a duplicate key, so a repeated native key raises an
-			// exception inside this callback.
+			// A repeated native key keeps its last value.
 			for(var i = 0; i < count; i++)
-				bonuses.Add(Keys[i], Values[i]);			
+				bonuses[Keys[i]] = Values[i];			
 			
 			Promo.bonusesCB(bonuses);			
 		}
@@ -88,8 +87,8 @@ namespace EvreBex.API
 		/// <returns>Bonuses support state.</returns>
 		public static bool IsBonusesSupported()
 		{
-			// Unlike most wrappers here, this and the calls below do not check Native.Available
-			// first.
+			if (!EvreBex.Extern.Native.Available())
+				return false;
 			return EvreBex.Extern.BonusesExtern.nativeIsBonusesSupported();
 		}
 
@@ -98,7 +97,8 @@ namespace EvreBex.API
 		/// </summary>
 		public static void CheckBonuses(int num) 
 		{
-			EvreBex.Extern.BonusesExtern.nativeCheckBonuses (num);
+			if (EvreBex.Extern.Native.Available())
+				EvreBex.Extern.BonusesExtern.nativeCheckBonuses (num);
 		}
 
 		/// <summary>
@@ -119,7 +119,8 @@ namespace EvreBex.API
 		/// </summary>
 		public static void ShowPromocodeForm()
 		{
-			EvreBex.Extern.PromocodesExtern.NativeShowPromocodeForm ();
+			if (EvreBex.Extern.Native.Available())
+				EvreBex.Extern.PromocodesExtern.NativeShowPromocodeForm ();
 		}
 
 		/// <summary>
@@ -129,6 +130,8 @@ namespace EvreBex.API
 		/// <returns>Promocodes support state.</returns>
 		public static bool IsPromocodeSupported()
 		{
+			if (!EvreBex.Extern.Native.Available())
+				return false;
 			return EvreBex.Extern.PromocodesExtern.nativeIsPromocodeSupported ();
 		}
 

@@ -12,12 +12,14 @@ namespace EvreBex.API
 		{
             // The delegate is handed to native code; callers must keep it alive until the callback
             // fires.
-            EvreBex.Extern.ServerExtern.nativeSetGetServerTimeCB(del);
+            if (EvreBex.Extern.Native.Available())
+                EvreBex.Extern.ServerExtern.nativeSetGetServerTimeCB(del);
 		}
 		public static void GetServerTime(SocialNetwork.SocialNetworkProfiler network)
 		{
             // The network enum's integer value is what the native side receives.
-            EvreBex.Extern.ServerExtern.nativeGetServerTime((int) network);
+            if (EvreBex.Extern.Native.Available())
+                EvreBex.Extern.ServerExtern.nativeGetServerTime((int) network);
 		}
 	}
 }

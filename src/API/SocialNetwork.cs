@@ -198,11 +198,13 @@ namespace EvreBex.API
             }
         }
 
-        /// <summary>
-        /// Unlike the other calls, this one does not check Native.Available().
-        /// </summary>
         internal static void ProfileSocialNetworkInvite(int network, string message, bool progressBar, bool ErrorMessage, SNUser user)
         {
+            if (!Native.Available())
+            {
+                return;
+            }
+
             IntPtr IAmpsz_id = Tools.Convert.StringToPtr(user.id);
             IntPtr IAmpsz_message = Tools.Convert.StringToPtr(message);
 
@@ -278,19 +280,19 @@ namespace EvreBex.API
 
             char[] delimiters = new char[] { ';' };
 
-            // RemoveEmptyEntries also drops empty fields between delimiters, so a friend with an
-            // empty field shifts the later entries of that list.
-            if (n != null)
-                names_s = n.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
+            // Empty fields between delimiters are kept, so a friend with an empty field keeps the
+            // later entries of that list in place. An empty string is an empty list.
+            if (!string.IsNullOrEmpty(n))
+                names_s = n.Split(delimiters, StringSplitOptions.None);
 
-            if (a != null)
-                avatars_s = a.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
+            if (!string.IsNullOrEmpty(a))
+                avatars_s = a.Split(delimiters, StringSplitOptions.None);
 
-            if (i != null)
-                ids_s = i.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
+            if (!string.IsNullOrEmpty(i))
+                ids_s = i.Split(delimiters, StringSplitOptions.None);
 
-            if (s != null)
-                scores_s = s.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
+            if (!string.IsNullOrEmpty(s))
+                scores_s = s.Split(delimiters, StringSplitOptions.None);
 
             // The array size is the length of the longest list, e.g. three names and two ids give
             // three users.
@@ -305,24 +307,24 @@ namespace EvreBex.API
 
             for (int l = 0; l < users.Length; ++l)
             {
-                // A list that is null or empty gives "" to every user. A shorter list that is not
-                // empty is still indexed at every position.
-                if (names_s != null && names_s.Length != 0)
+                // A list that is null, or shorter than the longest one, gives "" to the users past
+                // its end.
+                if (names_s != null && l < names_s.Length)
                     users[l].name = names_s[l];
                 else
                     users[l].name = "";
 
-                if (avatars_s != null && avatars_s.Length != 0)
+                if (avatars_s != null && l < avatars_s.Length)
                     users[l].avatarUrl = avatars_s[l];
                 else
                     users[l].avatarUrl = "";
 
-                if (ids_s != null && ids_s.Length != 0)
+                if (ids_s != null && l < ids_s.Length)
                     users[l].id = ids_s[l];
                 else
                     users[l].id = "";
 
-                if (scores_s != null && scores_s.Length != 0)
+                if (scores_s != null && l < scores_s.Length)
                     users[l].scores = scores_s[l];
                 else
                     users[l].scores = "";
@@ -471,20 +473,16 @@ namespace EvreBex.API
         private static void ProfileSocialDataCallBack(IntPtr keys, IntPtr values, IntPtr vLength, Int32 count)
         {
             Debug.Log("profileSocialDataCallBack internal cb");
-            // Built before the null check so that an empty dictionary can be returned for an empty
-            // or failed result.
+            // Built first so that an empty dictionary can be returned for an empty or failed
+            // result.
             Dictionary<string, byte[]> resumre = new Dictionary<string, byte[]>();
-            if (social_data_cb_ == null)
-            {
-                Debug.Log("profileSocialDataCallBack:  CallBack == NULL");
-                return;
-            }
 
             // Any null pointer or a count below 1 reports an empty dictionary, and nothing is
             // freed.
             if ((keys == IntPtr.Zero) || (values == IntPtr.Zero) || (vLength == IntPtr.Zero) || (count < 1))
             {
-                social_data_cb_(resumre);
+                if (social_data_cb_ != null)
+                    social_data_cb_(resumre);
                 return;
             }
             // The key strings are read and released here, with the second argument true.
@@ -499,9 +497,8 @@ namespace EvreBex.API
             {
                 byte[] r = new byte[lengths[i]];
                 Marshal.Copy(ptrs[i], r, 0, lengths[i]);
-                // Dictionary.Add throws on a duplicate key, which skips the frees below and the
-                // user callback.
-                resumre.Add(keys_array[i], r);
+                // A repeated key keeps its last value.
+                resumre[keys_array[i]] = r;
             }
             Debug.Log("profileSocialDataCallBack release memory");
             // Frees happen only after every block has been copied into managed arrays.
@@ -510,6 +507,11 @@ namespace EvreBex.API
             Marshal.FreeHGlobal(values);
             Marshal.FreeHGlobal(vLength);
 
+            if (social_data_cb_ == null)
+            {
+                Debug.Log("profileSocialDataCallBack:  CallBack == NULL");
+                return;
+            }
 
             Debug.Log("profileSocialDataCallBack call cb");
             social_data_cb_(resumre);
@@ -550,8 +552,8 @@ namespace EvreBex.API
         }
 
         /// <summary>
-        /// Any argument may be null and is handed to StringToPtr. The five pointers are not freed
-        /// here after the native call.
+        /// Any argument may be null and is handed to StringToPtr. The five pointers are freed
+        /// after the native call, so native code must copy them first.
         /// </summary>
         public static void Publish(
             SocialNetworkProfiler network,
@@ -583,6 +585,12 @@ namespace EvreBex.API
                 IAmpsz_picture,
                 progressBar,
                 errorMessage);
+
+            Marshal.FreeHGlobal(IAmpsz_Link);
+            Marshal.FreeHGlobal(IAmpsz_name);
+            Marshal.FreeHGlobal(IAmpsz_caption);
+            Marshal.FreeHGlobal(IAmpsz_description);
+            Marshal.FreeHGlobal(IAmpsz_picture);
         }
 
 

@@ -782,21 +782,24 @@ void nativeProfileOpenExternalNetworkURL(int ext_net)
         say("open URL %s", prop("SSURL%d", ext_net));
 }
 
-/* Friends: "friend.<i>.name", ".avatar", ".id", ".scores" and ".app" (1 for a user of the app). */
+/* Friends: "friend.<i>.name", ".avatar", ".id", ".scores" and ".app" (1 for a user of the app).
+   Each of the four lists joins the friends' fields with ';'. */
 void nativeRegisterFriendListCallBack(void (*cb)(char *, char *, char *, char *)) { friend_list_cb = cb; }
 
 void nativeProfileGetFriendList(int network, int filter, int score_table, int progress_bar, int error_message)
 {
     static const char *fields[4] = {"name", "avatar", "id", "scores"};
     char lists[4][1024] = {"", "", "", ""};
-    for (int i = 0; prop("friend.%d.name", i); i++) {
+    for (int i = 0, n = 0; prop("friend.%d.name", i); i++) {
         int app = atoi(or_empty(prop("friend.%d.app", i)));
         if ((filter == 1 && !app) || (filter == 2 && app))
             continue;
         for (int f = 0; f < 4; f++) {
+            if (n)
+                strcat(lists[f], ";");
             strncat(lists[f], or_empty(prop("friend.%d.%s", i, fields[f])), sizeof lists[f] - strlen(lists[f]) - 2);
-            strcat(lists[f], ";");
         }
+        n++;
     }
     if (friend_list_cb)
         friend_list_cb(strdup(lists[0]), strdup(lists[1]), strdup(lists[2]), strdup(lists[3]));
