@@ -19,7 +19,7 @@ namespace EvreBex.API
 		public static void RestoreTransactions(bool show_window)
 		{
 			if (Native.Available())
-				PurshaseExtern.nativeRestoreTransactions(show_window);
+				PurchaseExtern.nativeRestoreTransactions(show_window);
 		}
 
 		/// <summary>
@@ -29,7 +29,7 @@ namespace EvreBex.API
 		internal static void ProfileRegisterPurchaseCallback(PurchaseStateInternalDelegate cb)
 		{
 			if (Native.Available())
-				PurshaseExtern.nativeProfileRegisterPurchaseStateChangedCallback(cb);
+				PurchaseExtern.nativeProfileRegisterPurchaseStateChangedCallback(cb);
 		}
 
 
@@ -58,7 +58,7 @@ namespace EvreBex.API
 					keysPtr = GCHandle.Alloc(UnmnagedKeys, GCHandleType.Pinned);
 					valuesPtr = GCHandle.Alloc(UnmanagedValues, GCHandleType.Pinned);
 
-					bool res = PurshaseExtern.nativeProfilePurchaseProduct(product, keysPtr.AddrOfPinnedObject(), valuesPtr.AddrOfPinnedObject(), AdditionalData.Count);
+					bool res = PurchaseExtern.nativeProfilePurchaseProduct(product, keysPtr.AddrOfPinnedObject(), valuesPtr.AddrOfPinnedObject(), AdditionalData.Count);
 
 					// Handles and every string are freed after the call returns, so the native
 					// side must copy anything it keeps.
@@ -71,7 +71,7 @@ namespace EvreBex.API
 					return res;
 				}
 				else
-					return PurshaseExtern.nativeProfilePurchaseProduct(product, IntPtr.Zero, IntPtr.Zero, 0);
+					return PurchaseExtern.nativeProfilePurchaseProduct(product, IntPtr.Zero, IntPtr.Zero, 0);
 			}
 			else return false;
 		}
@@ -82,7 +82,7 @@ namespace EvreBex.API
 		public static void InitSynapsy()//Для синапсиса
 		{
 			if (Native.Available())
-				PurshaseExtern.nativeInitSynapsy();
+				PurchaseExtern.nativeInitSynapsy();
 		}
 
 		[MonoPInvokeCallback(typeof(PurchaseStateInternalDelegate))]

@@ -121,7 +121,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                return SocilaNetworkExtern.nativeProfileIsExternalNetworkURLAvailable(ext_net);
+                return SocialNetworkExtern.nativeProfileIsExternalNetworkURLAvailable(ext_net);
             }
             else
             {
@@ -145,7 +145,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                return SocilaNetworkExtern.nativeProfileGetSocialNetworkCount();
+                return SocialNetworkExtern.nativeProfileGetSocialNetworkCount();
             }
             else
             {
@@ -162,7 +162,7 @@ namespace EvreBex.API
             if (Native.Available())
             {
                 Debug.Log("profileGetFriendList start");
-                SocilaNetworkExtern.nativeProfileGetFriendList((int)net, (int)filter, table, pBar, errMessage);
+                SocialNetworkExtern.nativeProfileGetFriendList((int)net, (int)filter, table, pBar, errMessage);
             }
         }
 
@@ -170,7 +170,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                SocilaNetworkExtern.nativeProfileNetworkLogout((int)number, progressBar, errorMessage);
+                SocialNetworkExtern.nativeProfileNetworkLogout((int)number, progressBar, errorMessage);
             }
         }
 
@@ -178,7 +178,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                SocilaNetworkExtern.nativeProfileNetworkLogin((int)number, progressBar, errorMessage);
+                SocialNetworkExtern.nativeProfileNetworkLogin((int)number, progressBar, errorMessage);
             }
         }
 
@@ -186,7 +186,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                SocilaNetworkExtern.nativeRegisterNetworkLoginCallBack(callback);
+                SocialNetworkExtern.nativeRegisterNetworkLoginCallBack(callback);
             }
         }
 
@@ -194,7 +194,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                SocilaNetworkExtern.nativeRegisterNetworkLogoutCallBack(callback);
+                SocialNetworkExtern.nativeRegisterNetworkLogoutCallBack(callback);
             }
         }
 
@@ -210,7 +210,7 @@ namespace EvreBex.API
 
             // Both strings are freed right after this returns, so native code must copy them
             // before returning.
-            SocilaNetworkExtern.nativeSocialNetworkInvite(network, IAmpsz_id, IAmpsz_message, progressBar, ErrorMessage);
+            SocialNetworkExtern.nativeSocialNetworkInvite(network, IAmpsz_id, IAmpsz_message, progressBar, ErrorMessage);
 
             Debug.Log("nativeSocialNetworkInvite native fin? clear memory...");
             Marshal.FreeHGlobal(IAmpsz_id);
@@ -222,7 +222,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                return SocilaNetworkExtern.nativeIsLogined((int)number);
+                return SocialNetworkExtern.nativeIsLogined((int)number);
             }
             else
             {
@@ -379,7 +379,7 @@ namespace EvreBex.API
                     return;
                 }
 
-                SocilaNetworkExtern.nativeProfileOpenExternalNetworkURL((int)ext_net);
+                SocialNetworkExtern.nativeProfileOpenExternalNetworkURL((int)ext_net);
             }
             else
             {
@@ -427,7 +427,7 @@ namespace EvreBex.API
             IntPtr data_ptr = Marshal.AllocHGlobal(data.Length);
             Marshal.Copy(data, 0, data_ptr, data.Length);
 
-            SocilaNetworkExtern.nativeSocialNetworkSubmitData((int)network_number, Ipsz_key, data_ptr, data.Length, progressBar, errorDialog);
+            SocialNetworkExtern.nativeSocialNetworkSubmitData((int)network_number, Ipsz_key, data_ptr, data.Length, progressBar, errorDialog);
 
             Marshal.FreeHGlobal(Ipsz_key);
             Marshal.FreeHGlobal(data_ptr);
@@ -457,7 +457,7 @@ namespace EvreBex.API
             Debug.Log("nativeSocialNetworkGetData chall");
             // ProfileSocialDataCallBack is a static method, so the delegate passed here wraps a
             // method that stays loaded.
-            SocilaNetworkExtern.nativeSocialNetworkGetData((int)network, keys_ptr, keys_count, user_id_ptr,
+            SocialNetworkExtern.nativeSocialNetworkGetData((int)network, keys_ptr, keys_count, user_id_ptr,
                 ProfileSocialDataCallBack, progressBar, Messages);
 
             Debug.Log("nativeSocialNetworkGetData release memory");
@@ -521,7 +521,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                return SocilaNetworkExtern.nativeProfileIsExternalNetworkSupported((int)ext_net);
+                return SocialNetworkExtern.nativeProfileIsExternalNetworkSupported((int)ext_net);
             }
             else
             {
@@ -535,7 +535,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                return Tools.Convert.PtrToString(SocilaNetworkExtern.nativeProfileGetSocialNetworkName((int)number), true);
+                return Tools.Convert.PtrToString(SocialNetworkExtern.nativeProfileGetSocialNetworkName((int)number), true);
             }
             else
             {
@@ -547,7 +547,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                SocilaNetworkExtern.nativeRegisterNetworkPublishCallBack(call_back);
+                SocialNetworkExtern.nativeRegisterNetworkPublishCallBack(call_back);
             }
         }
 
@@ -576,7 +576,7 @@ namespace EvreBex.API
             IntPtr IAmpsz_description = Tools.Convert.StringToPtr(description);
             IntPtr IAmpsz_picture = Tools.Convert.StringToPtr(picture);
 
-            SocilaNetworkExtern.nativeSocialNetworkPublish(
+            SocialNetworkExtern.nativeSocialNetworkPublish(
                 (int)network,
                 IAmpsz_Link,
                 IAmpsz_name,
@@ -700,7 +700,7 @@ namespace EvreBex.API
         {
             if (Native.Available())
             {
-                return SocilaNetworkExtern.nativeNetworkSupported((int)ext_net);
+                return SocialNetworkExtern.nativeNetworkSupported((int)ext_net);
             }
             else
             {

@@ -7,7 +7,7 @@ namespace EvreBex.Extern
     /// <summary>
     /// P/Invoke declarations for purchases.
     /// </summary>
-    class PurshaseExtern
+    class PurchaseExtern
     {
 		[DllImport("hcsdkunity", EntryPoint = "nativeRestoreTransactions")]
 		internal static extern void nativeRestoreTransactions(bool show_window);

@@ -8,7 +8,7 @@ namespace EvreBex.Extern
     /// P/Invoke declarations for social networks. Every network argument is an integer index or id
     /// that native code interprets.
     /// </summary>
-    class SocilaNetworkExtern
+    class SocialNetworkExtern
     {
         [DllImport("hcsdkunity", EntryPoint = "nativeProfileIsExternalNetworkURLAvailable")]
         internal static extern bool nativeProfileIsExternalNetworkURLAvailable(Int32 ext_net);
