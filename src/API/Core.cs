@@ -344,10 +344,10 @@ namespace EvreBex.API
                 Profile.SetInternalSaveToServerCB();
                 Profile.SetInternalServerSaveExistsCB();
                 Profile.SetServerSaveDataExchangeCBs();
-                Profile.ProfileRegisterFriendListCallBack(new SocialNetwork.FriendListCallback(SocialNetwork.SocialFriedListCallback));
+                Profile.ProfileRegisterFriendListCallBack(new SocialNetwork.FriendListCallback(SocialNetwork.SocialFriendListCallback));
                 EvreBex.Forwarding.Products.ProfileRegisterProductsInfoLoadedCallback(new Products.ProductsInfoDelegateInternal(Products.ProductsInfoLoadedFunc));
                 EvreBex.Extern.OffersExtern.nativeGetOffersCompletedRegisterCB(Offers.GetOffersCompletedCallback);
-                Promo.SetBonusesCB(Promo.InternalBonusersCB);
+                Promo.SetBonusesCB(Promo.InternalBonusesCB);
             }
         }
 

@@ -57,9 +57,9 @@ namespace EvreBex.API
 		/// Needed so AOT platforms can marshal this static method as a native callback.
 		/// </summary>
 		[MonoPInvokeCallback(typeof(internalBonusesDelegate))]
-		internal static void InternalBonusersCB(IntPtr keys, IntPtr values, int count)
+		internal static void InternalBonusesCB(IntPtr keys, IntPtr values, int count)
 		{
-			Debug.Log("Managed InternalBonusersCB. count = " + count);
+			Debug.Log("Managed InternalBonusesCB. count = " + count);
 			// When no delegate is set, the incoming data is dropped without being converted.
 			if (Promo.bonusesCB == null)
 			{

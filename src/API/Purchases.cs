@@ -12,7 +12,7 @@ namespace EvreBex.API
 		#region [ExternalApi]
 
 
-		internal delegate void PurchaseStateInternalDelegate(int priduct, int state, IntPtr keys, IntPtr Values, int count);
+		internal delegate void PurchaseStateInternalDelegate(int product, int state, IntPtr keys, IntPtr Values, int count);
 
 		public enum PurchaseStates { PURCHASE_STATE_PURCHASED = 0, PURCHASE_STATE_CANCELED, PURCHASE_STATE_PURCHASING, PURCHASE_STATE_REFUNDED, PURCHASE_STATE_WAITING };
 
@@ -41,7 +41,7 @@ namespace EvreBex.API
 				if (AdditionalData != null)
 				{
 					string[] keysManagedArray = new string[AdditionalData.Count];
-					IntPtr[] UnmnagedKeys = new IntPtr[keysManagedArray.Length];
+					IntPtr[] UnmanagedKeys = new IntPtr[keysManagedArray.Length];
 					GCHandle keysPtr;
 					string[] valuesManagedArray = new string[AdditionalData.Count];
 					IntPtr[] UnmanagedValues = new IntPtr[valuesManagedArray.Length];
@@ -49,13 +49,13 @@ namespace EvreBex.API
 					int i = 0;
 					foreach (KeyValuePair<string, string> kvp in AdditionalData)
 					{
-						UnmnagedKeys[i] = Marshal.StringToHGlobalAnsi(kvp.Key);
+						UnmanagedKeys[i] = Marshal.StringToHGlobalAnsi(kvp.Key);
 						UnmanagedValues[i] = Marshal.StringToHGlobalAnsi(kvp.Value);
 						i++;
 					}
 					// The arrays of string pointers are pinned so their addresses stay fixed while
 					// native code reads them.
-					keysPtr = GCHandle.Alloc(UnmnagedKeys, GCHandleType.Pinned);
+					keysPtr = GCHandle.Alloc(UnmanagedKeys, GCHandleType.Pinned);
 					valuesPtr = GCHandle.Alloc(UnmanagedValues, GCHandleType.Pinned);
 
 					bool res = PurchaseExtern.nativeProfilePurchaseProduct(product, keysPtr.AddrOfPinnedObject(), valuesPtr.AddrOfPinnedObject(), AdditionalData.Count);
@@ -64,8 +64,8 @@ namespace EvreBex.API
 					// side must copy anything it keeps.
 					keysPtr.Free();
 					valuesPtr.Free();
-					for (i = 0; i < UnmnagedKeys.Length; i++)
-						Marshal.FreeHGlobal(UnmnagedKeys[i]);
+					for (i = 0; i < UnmanagedKeys.Length; i++)
+						Marshal.FreeHGlobal(UnmanagedKeys[i]);
 					for (i = 0; i < UnmanagedValues.Length; i++)
 						Marshal.FreeHGlobal(UnmanagedValues[i]);
 					return res;
@@ -76,7 +76,7 @@ namespace EvreBex.API
 			else return false;
 		}
 
-		public delegate void PurchaseDelegate(int priduct, PurchaseStates state, Dictionary<string, string> dict);
+		public delegate void PurchaseDelegate(int product, PurchaseStates state, Dictionary<string, string> dict);
 		private static PurchaseDelegate ExternalPurchaseCallBack = null;
 
 		public static void InitSynapsy()//Для синапсиса
@@ -86,7 +86,7 @@ namespace EvreBex.API
 		}
 
 		[MonoPInvokeCallback(typeof(PurchaseStateInternalDelegate))]
-		private static void InternalPurchaseDelegate(int priduct, int state, IntPtr keys, IntPtr values, int count)
+		private static void InternalPurchaseDelegate(int product, int state, IntPtr keys, IntPtr values, int count)
 		{
 			Debug.Log("InternalPurchaseDelegate was challed!");
 			if (ExternalPurchaseCallBack == null)
@@ -98,7 +98,7 @@ namespace EvreBex.API
 			// rather than an empty one.
 			if (count == 0)
 			{
-				ExternalPurchaseCallBack(priduct, (PurchaseStates)state, null);
+				ExternalPurchaseCallBack(product, (PurchaseStates)state, null);
 				return;
 			}
 			// Keys and values arrive as single ANSI strings joined by backticks; the part before
@@ -112,7 +112,7 @@ namespace EvreBex.API
 			for (int i = 1; i < retkeys.Length; i++)
 				dict.Add(retkeys[i], retval[i]);
 
-			ExternalPurchaseCallBack(priduct, (PurchaseStates)state, dict);
+			ExternalPurchaseCallBack(product, (PurchaseStates)state, dict);
 		}
 
 		/// <summary>

@@ -260,7 +260,7 @@ namespace EvreBex.API
         /// Turns the four ';' separated native strings into one SNUser per entry.
         /// </summary>
         [MonoPInvokeCallback(typeof(FriendListCallback))]
-        internal static void SocialFriedListCallback(IntPtr names, IntPtr avatars, IntPtr ids, IntPtr scores)
+        internal static void SocialFriendListCallback(IntPtr names, IntPtr avatars, IntPtr ids, IntPtr scores)
         {
             if (friend_list_cb_ == null)
                 return;
