@@ -62,7 +62,7 @@ namespace EvreBex.API
         /// <summary>
         /// Converts seconds to milliseconds. For example, 0.0167 s * 1000 = 16.7, floored to 16.
         /// </summary>
-        private const int DELTA = 1000;
+        private const int MILLISECONDS_PER_SECOND = 1000;
 
         /// <summary>
         /// Проверка инициализации
@@ -187,7 +187,7 @@ namespace EvreBex.API
 
             // EXIT is only logged. Initialized stays true, so later frames keep calling native
             // Update.
-            var update_result = Forwarding.Core.Update(Mathf.FloorToInt(Time.deltaTime * DELTA));
+            var update_result = Forwarding.Core.Update(Mathf.FloorToInt(Time.deltaTime * MILLISECONDS_PER_SECOND));
             if (update_result == (int)HcResult.HC_RESULT_EXIT)
                 Debug.Log("[TalriNix.SDK.Core.Update] SDK has been closed.");
             else if (update_result != 0)

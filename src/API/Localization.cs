@@ -141,10 +141,10 @@ namespace EvreBex.API
                 return null;
             }
 
-            System.IntPtr ptrIntros = LocalizationExtern.nativeStringsGetLocalizationsShort();
+            System.IntPtr short_names_ptr = LocalizationExtern.nativeStringsGetLocalizationsShort();
 
             // Split throws if the converted string is null.
-            string allLangsShort = Tools.Convert.PtrToString(ptrIntros, true); ;
+            string allLangsShort = Tools.Convert.PtrToString(short_names_ptr, true); ;
 
             return allLangsShort.Split(new char[] { ';' },
                 System.StringSplitOptions.RemoveEmptyEntries);
@@ -160,9 +160,9 @@ namespace EvreBex.API
                 return null;
             }
 
-            System.IntPtr ptrIntros = LocalizationExtern.nativeStringsGetLocalizationsFull();
+            System.IntPtr full_names_ptr = LocalizationExtern.nativeStringsGetLocalizationsFull();
 
-            string allLangsFull = Tools.Convert.PtrToString(ptrIntros, true);
+            string allLangsFull = Tools.Convert.PtrToString(full_names_ptr, true);
 
             return allLangsFull.Split(new char[] { ';' },
                 System.StringSplitOptions.RemoveEmptyEntries);

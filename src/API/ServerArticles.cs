@@ -33,7 +33,7 @@ namespace EvreBex.API
         /// <summary>
         /// Single handler, replaced on every Init that gets past its guard.
         /// </summary>
-        private static ServerArticlesInitCallBack SACB = null;
+        private static ServerArticlesInitCallBack init_cb_ = null;
 
         /// <summary>
         /// Needed so native code can call this static method under AOT builds.
@@ -42,7 +42,7 @@ namespace EvreBex.API
         static void InitCallBack(int chanel, int newQty)
         {
             Debug.Log("Serverr ticles Callback");
-            if (SACB != null) SACB(chanel, newQty);
+            if (init_cb_ != null) init_cb_(chanel, newQty);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace EvreBex.API
             if (Application.isEditor || !Core.Initialized())
                 return;
 			// Stored before the native init so a callback fired during init is forwarded.
-			SACB = init_callback;
+			init_cb_ = init_callback;
 
 			Forwarding.Articles.ServerArticlesInit(chanel, InitCallBack);
         }

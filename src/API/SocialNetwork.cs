@@ -205,16 +205,16 @@ namespace EvreBex.API
                 return;
             }
 
-            IntPtr IAmpsz_id = Tools.Convert.StringToPtr(user.id);
-            IntPtr IAmpsz_message = Tools.Convert.StringToPtr(message);
+            IntPtr user_id_ptr = Tools.Convert.StringToPtr(user.id);
+            IntPtr message_ptr = Tools.Convert.StringToPtr(message);
 
             // Both strings are freed right after this returns, so native code must copy them
             // before returning.
-            SocialNetworkExtern.nativeSocialNetworkInvite(network, IAmpsz_id, IAmpsz_message, progressBar, ErrorMessage);
+            SocialNetworkExtern.nativeSocialNetworkInvite(network, user_id_ptr, message_ptr, progressBar, ErrorMessage);
 
             Debug.Log("nativeSocialNetworkInvite native fin? clear memory...");
-            Marshal.FreeHGlobal(IAmpsz_id);
-            Marshal.FreeHGlobal(IAmpsz_message);
+            Marshal.FreeHGlobal(user_id_ptr);
+            Marshal.FreeHGlobal(message_ptr);
         }
 
 
@@ -423,13 +423,13 @@ namespace EvreBex.API
                 return;
             }
 
-            IntPtr Ipsz_key = Tools.Convert.StringToPtr(key);
+            IntPtr key_ptr = Tools.Convert.StringToPtr(key);
             IntPtr data_ptr = Marshal.AllocHGlobal(data.Length);
             Marshal.Copy(data, 0, data_ptr, data.Length);
 
-            SocialNetworkExtern.nativeSocialNetworkSubmitData((int)network_number, Ipsz_key, data_ptr, data.Length, progressBar, errorDialog);
+            SocialNetworkExtern.nativeSocialNetworkSubmitData((int)network_number, key_ptr, data_ptr, data.Length, progressBar, errorDialog);
 
-            Marshal.FreeHGlobal(Ipsz_key);
+            Marshal.FreeHGlobal(key_ptr);
             Marshal.FreeHGlobal(data_ptr);
         }
 
@@ -475,14 +475,14 @@ namespace EvreBex.API
             Debug.Log("profileSocialDataCallBack internal cb");
             // Built first so that an empty dictionary can be returned for an empty or failed
             // result.
-            Dictionary<string, byte[]> resumre = new Dictionary<string, byte[]>();
+            Dictionary<string, byte[]> result = new Dictionary<string, byte[]>();
 
             // Any null pointer or a count below 1 reports an empty dictionary, and nothing is
             // freed.
             if ((keys == IntPtr.Zero) || (values == IntPtr.Zero) || (vLength == IntPtr.Zero) || (count < 1))
             {
                 if (social_data_cb_ != null)
-                    social_data_cb_(resumre);
+                    social_data_cb_(result);
                 return;
             }
             // The key strings are read and released here, with the second argument true.
@@ -498,7 +498,7 @@ namespace EvreBex.API
                 byte[] r = new byte[lengths[i]];
                 Marshal.Copy(ptrs[i], r, 0, lengths[i]);
                 // A repeated key keeps its last value.
-                resumre[keys_array[i]] = r;
+                result[keys_array[i]] = r;
             }
             Debug.Log("profileSocialDataCallBack release memory");
             // Frees happen only after every block has been copied into managed arrays.
@@ -514,7 +514,7 @@ namespace EvreBex.API
             }
 
             Debug.Log("profileSocialDataCallBack call cb");
-            social_data_cb_(resumre);
+            social_data_cb_(result);
         }
 
         public static bool ExternalNetworkSupported(SocialNetworks ext_net)
@@ -570,27 +570,27 @@ namespace EvreBex.API
             {
                 return;
             }
-            IntPtr IAmpsz_Link = Tools.Convert.StringToPtr(link);
-            IntPtr IAmpsz_name = Tools.Convert.StringToPtr(name);
-            IntPtr IAmpsz_caption = Tools.Convert.StringToPtr(caption);
-            IntPtr IAmpsz_description = Tools.Convert.StringToPtr(description);
-            IntPtr IAmpsz_picture = Tools.Convert.StringToPtr(picture);
+            IntPtr link_ptr = Tools.Convert.StringToPtr(link);
+            IntPtr name_ptr = Tools.Convert.StringToPtr(name);
+            IntPtr caption_ptr = Tools.Convert.StringToPtr(caption);
+            IntPtr description_ptr = Tools.Convert.StringToPtr(description);
+            IntPtr picture_ptr = Tools.Convert.StringToPtr(picture);
 
             SocialNetworkExtern.nativeSocialNetworkPublish(
                 (int)network,
-                IAmpsz_Link,
-                IAmpsz_name,
-                IAmpsz_caption,
-                IAmpsz_description,
-                IAmpsz_picture,
+                link_ptr,
+                name_ptr,
+                caption_ptr,
+                description_ptr,
+                picture_ptr,
                 progressBar,
                 errorMessage);
 
-            Marshal.FreeHGlobal(IAmpsz_Link);
-            Marshal.FreeHGlobal(IAmpsz_name);
-            Marshal.FreeHGlobal(IAmpsz_caption);
-            Marshal.FreeHGlobal(IAmpsz_description);
-            Marshal.FreeHGlobal(IAmpsz_picture);
+            Marshal.FreeHGlobal(link_ptr);
+            Marshal.FreeHGlobal(name_ptr);
+            Marshal.FreeHGlobal(caption_ptr);
+            Marshal.FreeHGlobal(description_ptr);
+            Marshal.FreeHGlobal(picture_ptr);
         }
 
 
