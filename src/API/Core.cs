@@ -100,7 +100,7 @@ namespace EvreBex.API
             // leaves the SDK uninitialized.
             if (Application.isEditor) return;
             var result = Forwarding.Core.Deinit();
-            if (result != 0)
+            if (result != (int)HcResult.HC_RESULT_OK)
                 throw new System.Exception("[Core::deinit] failed with " + result);
             initialized = false;
         }
@@ -159,7 +159,7 @@ namespace EvreBex.API
                                                          achievements_count, rms_protocol, x_key, noGUI);
                 // CoreCmp is created before the flag is set, and the default profile only after. A
                 // non-zero result throws before the init callback is reached.
-                if (result == 0)
+                if (result == (int)HcResult.HC_RESULT_OK)
                 {
                     initializeCoreCmp();
                     initialized = true;
@@ -190,7 +190,7 @@ namespace EvreBex.API
             var update_result = Forwarding.Core.Update(Mathf.FloorToInt(Time.deltaTime * MILLISECONDS_PER_SECOND));
             if (update_result == (int)HcResult.HC_RESULT_EXIT)
                 Debug.Log("[TalriNix.SDK.Core.Update] SDK has been closed.");
-            else if (update_result != 0)
+            else if (update_result != (int)HcResult.HC_RESULT_OK)
                 throw new System.Exception("[TalriNix.SDK.Core.Update] Update failed with " + update_result);
         }
 
@@ -207,7 +207,7 @@ namespace EvreBex.API
                 throw new System.Exception("[TalriNix.SDK.Core.Draw] SDK was not inited!");
 
             var result = Forwarding.Core.Draw();
-            if (result != 0)
+            if (result != (int)HcResult.HC_RESULT_OK)
                 throw new System.Exception("[TalriNix.SDK.Core.Draw] Draw failed with " + result);
         }
 

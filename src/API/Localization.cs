@@ -104,7 +104,7 @@ namespace EvreBex.API
 
         public static int ActivatePrev()
         {
-            return StringsActivatePrevLocalization(); ;
+            return StringsActivatePrevLocalization();
         }
 
         public static int GetActiveLocalizationIndex()
@@ -144,7 +144,7 @@ namespace EvreBex.API
             System.IntPtr short_names_ptr = LocalizationExtern.nativeStringsGetLocalizationsShort();
 
             // Split throws if the converted string is null.
-            string allLangsShort = Tools.Convert.PtrToString(short_names_ptr, true); ;
+            string allLangsShort = Tools.Convert.PtrToString(short_names_ptr, true);
 
             return allLangsShort.Split(new char[] { ';' },
                 System.StringSplitOptions.RemoveEmptyEntries);

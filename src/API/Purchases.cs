@@ -40,11 +40,9 @@ namespace EvreBex.API
 			{
 				if (AdditionalData != null)
 				{
-					string[] keysManagedArray = new string[AdditionalData.Count];
-					IntPtr[] UnmanagedKeys = new IntPtr[keysManagedArray.Length];
+					IntPtr[] UnmanagedKeys = new IntPtr[AdditionalData.Count];
 					GCHandle keysPtr;
-					string[] valuesManagedArray = new string[AdditionalData.Count];
-					IntPtr[] UnmanagedValues = new IntPtr[valuesManagedArray.Length];
+					IntPtr[] UnmanagedValues = new IntPtr[AdditionalData.Count];
 					GCHandle valuesPtr;
 					int i = 0;
 					foreach (KeyValuePair<string, string> kvp in AdditionalData)
@@ -103,8 +101,8 @@ namespace EvreBex.API
 			}
 			// Keys and values arrive as single ANSI strings joined by backticks; the part before
 			// the first backtick is skipped, since the loop below starts at index 1.
-			string[] retkeys = (Marshal.PtrToStringAnsi(keys)).Split(new Char[] { '`' });
-			string[] retval = (Marshal.PtrToStringAnsi(values)).Split(new Char[] { '`' });
+			string[] retkeys = Marshal.PtrToStringAnsi(keys).Split(new Char[] { '`' });
+			string[] retval = Marshal.PtrToStringAnsi(values).Split(new Char[] { '`' });
 			
 			Dictionary<string, string> dict = new Dictionary<string, string>();
 			// Each key is paired with the value at the same index, so both strings must split into
