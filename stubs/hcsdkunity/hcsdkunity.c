@@ -1022,10 +1022,11 @@ int nativeIsBonusesSupported(void)
 
 void nativeCheckBonuses(int num)
 {
-    char pair[128], *keys[MAX_ITEMS], *values[MAX_ITEMS];
+    char pair[128];
     int count = 0;
     if (!nativeIsBonusesSupported())
         return;
+    char **keys = malloc(MAX_ITEMS * sizeof(char *)), **values = malloc(MAX_ITEMS * sizeof(char *));
     for (int i = 0; count < MAX_ITEMS && field(prop("bonuses"), '|', i, pair, sizeof pair); i++) {
         char *sep = strchr(pair, ';');
         if (!sep)
@@ -1034,11 +1035,8 @@ void nativeCheckBonuses(int num)
         keys[count] = strdup(pair);
         values[count++] = strdup(sep + 1);
     }
-    char **key_list = malloc((count + 1) * sizeof(char *)), **value_list = malloc((count + 1) * sizeof(char *));
-    memcpy(key_list, keys, count * sizeof(char *));
-    memcpy(value_list, values, count * sizeof(char *));
     if (bonuses_cb)
-        bonuses_cb(key_list, value_list, count);
+        bonuses_cb(keys, values, count);
 }
 
 int nativeIsPromocodeSupported(void)
